@@ -1,0 +1,13 @@
+namespace XboxGameTemplate
+{
+    class RocketArmR : AToyPart
+    {
+        public RocketArmR()
+        {
+            Sprite = GameAssets.LoadSprite("ToyGame/Toys/Rocket/armR");
+            Position = GameAssets.GetRandomVector(Game1.game.GraphicsDevice.Viewport.TitleSafeArea.X, Game1.game.GraphicsDevice.Viewport.TitleSafeArea.Right - 80, AToy.MinHeight, AToy.MaxHeight);
+            fallSpeed = Game1.MyRand.Next(AToy.MinFallSpeed, AToy.MaxFallSpeed);
+            ID = 41;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using Microsoft.Xna.Framework;
+using Xunit;
+using XboxGameTemplate;
+
+namespace AnElfyWinter.Tests
+{
+    public class StartTests
+    {
+        readonly GameDriver game = GameDriver.Running;
+
+        [Fact]
+        public void StartOnTheTitleChoosesTheSaveDeviceAndOpensTheHomeMenu()
+        {
+            game.WaitFrames(5);
+            Assert.Equal(game.ColourOf("Menu/GameTitle"), game.PixelAt(640, 150));
+            Assert.False(game.Get(() => Game1.myMenuScreen.homeMenu));
+
+            game.Press(GameDriver.Pad.Start);
+
+            Assert.True(game.WaitUntil(() => Game1.myMenuScreen.homeMenu));
+            Assert.True(game.Get(() => Global.SaveDevice != null && Global.SaveDevice.IsReady));
+        }
+    }
+}
