@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
@@ -195,6 +196,64 @@ namespace AnElfyWinter.Tests
         {
             Hold(button, pad);
             Release(button, pad);
+        }
+
+        public void Press(params Pad[] buttons)
+        {
+            foreach (Pad button in buttons)
+            {
+                Press(button, 0);
+            }
+        }
+
+        /// <summary>Moves down the home menu to a button; a highlighted button is drawn yellow at (560, 460).</summary>
+        public void HighlightOnHomeMenu(string button)
+        {
+            Color colour = ColourOf(button);
+            for (int i = 0; i < 4 && PixelAt(600, 480) != new Color(colour.R, colour.G, (byte)0); i++)
+            {
+                Press(Pad.Down);
+            }
+        }
+
+        /// <summary>The game rooms, once Start on the home menu has loaded them.</summary>
+        internal MainGameRoom Rooms
+        {
+            get { return (MainGameRoom)typeof(Game1).GetField("myGameRoom", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game1.game); }
+        }
+
+        internal AGameRoom Room
+        {
+            get { return Rooms.GameRoomList[Rooms.CurrentGameRoom]; }
+        }
+
+        public string SaveFile(string name)
+        {
+            return Path.Combine(SaveFolder, Global.containerName, name);
+        }
+
+        /// <summary>
+        /// From the home menu: Start, the moves to a game's thumb, A to enter it, A on each pad to join,
+        /// and the countdown; returns when the round's timer runs.
+        /// </summary>
+        internal AGameRoom StartRound(int players, params Pad[] moves)
+        {
+            Press(Pad.Left, Pad.Left, Pad.Left);
+            for (int i = 1; i < players; i++)
+            {
+                Press(Pad.Right);
+            }
+            Press(Pad.A);
+            WaitUntil(() => Rooms != null && Rooms.GameRoomList[0].IsHighlighted);
+            Press(moves);
+            Press(Pad.A);
+            WaitUntil(() => Rooms.CurrentGameState == MainGameRoom.GameState.InAGame);
+            for (int pad = 0; pad < players; pad++)
+            {
+                Press(Pad.A, pad);
+            }
+            WaitUntil(() => Room.canStartGame);
+            return Get(() => Room);
         }
     }
 }
