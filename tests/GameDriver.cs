@@ -227,6 +227,19 @@ namespace AnElfyWinter.Tests
             get { return Rooms.GameRoomList[Rooms.CurrentGameRoom]; }
         }
 
+        /// <summary>A private field of the game's, for the few things a test sets up or reads that no public member shows.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        public void BackToMenu()
+        {
+            Press(Pad.Start);
+            Press(Pad.Down, Pad.A);
+            WaitUntil(() => Game1.myMenuScreen.homeMenu && !Game1.myMenuScreen.LoadLevel);
+        }
+
         public string SaveFile(string name)
         {
             return Path.Combine(SaveFolder, Global.containerName, name);

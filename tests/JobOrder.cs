@@ -17,7 +17,7 @@ namespace AnElfyWinter.Tests
     /// </summary>
     public class JobOrder : ITestCaseOrderer, ITestCollectionOrderer
     {
-        static readonly string[] Classes = { "StartTests", "MenuTests", "PauseAndGameOverTests", "QuitTests" };
+        static readonly string[] Classes = { "StartTests", "MenuTests", "PauseAndGameOverTests", "GameRoomTests", "BeerGameTests", "FoodGameTests", "RaceGameTests", "ToyGameTests", "QuitTests" };
 
         public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
         {

@@ -406,6 +406,7 @@ namespace XboxGameTemplate
                         if (MissingPartList.Count.Equals(1))
                         {
                             AddPoints(AToy.CompletionPoint);
+                            Score += AToy.CompletionPoint;
                             MaxSnowBallsAllowed = 3;
                             GameAssets.LoadSoundEffect("bigPoints").Play(MenuScreen.Volume, 0, 0);
                         }
