@@ -206,11 +206,18 @@ namespace AnElfyWinter.Tests
             }
         }
 
-        /// <summary>Moves down the home menu to a button; a highlighted button is drawn yellow at (560, 460).</summary>
-        public void HighlightOnHomeMenu(string button)
+        /// <summary>A highlighted button is drawn tinted yellow.</summary>
+        public Color HighlightedColourOf(string button)
         {
             Color colour = ColourOf(button);
-            for (int i = 0; i < 4 && PixelAt(600, 480) != new Color(colour.R, colour.G, (byte)0); i++)
+            return new Color(colour.R, colour.G, (byte)0);
+        }
+
+        /// <summary>Moves down the home menu to a button; the highlighted one is drawn at (560, 460).</summary>
+        public void HighlightOnHomeMenu(string button)
+        {
+            Color colour = HighlightedColourOf(button);
+            for (int i = 0; i < 4 && PixelAt(600, 480) != colour; i++)
             {
                 Press(Pad.Down);
             }
@@ -231,6 +238,11 @@ namespace AnElfyWinter.Tests
         public static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        public static void SetField(object owner, string name, object value)
+        {
+            owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(owner, value);
         }
 
         public void BackToMenu()

@@ -17,27 +17,20 @@ namespace AnElfyWinter.Tests
             return game.PixelAt(600, 480);
         }
 
-        // A highlighted button is drawn tinted yellow.
-        Color Highlighted(string button)
-        {
-            Color colour = game.ColourOf(button);
-            return new Color(colour.R, colour.G, (byte)0);
-        }
-
         [Fact]
         public void UpAndDownCycleTheHomeMenuAndLeftRightSetOneToFourPlayers()
         {
-            Assert.Equal(Highlighted("Menu/StartButton"), HighlightedButton());
+            Assert.Equal(game.HighlightedColourOf("Menu/StartButton"), HighlightedButton());
             game.Press(Pad.Down);
-            Assert.Equal(Highlighted("Menu/HelpButton"), HighlightedButton());
+            Assert.Equal(game.HighlightedColourOf("Menu/HelpButton"), HighlightedButton());
             game.Press(Pad.Down);
-            Assert.Equal(Highlighted("Menu/OptionButton"), HighlightedButton());
+            Assert.Equal(game.HighlightedColourOf("Menu/OptionButton"), HighlightedButton());
             game.Press(Pad.Down);
-            Assert.Equal(Highlighted("Menu/CreditButton"), HighlightedButton());
+            Assert.Equal(game.HighlightedColourOf("Menu/CreditButton"), HighlightedButton());
             game.Press(Pad.Down);
-            Assert.Equal(Highlighted("Menu/StartButton"), HighlightedButton());
+            Assert.Equal(game.HighlightedColourOf("Menu/StartButton"), HighlightedButton());
             game.Press(Pad.Up);
-            Assert.Equal(Highlighted("Menu/CreditButton"), HighlightedButton());
+            Assert.Equal(game.HighlightedColourOf("Menu/CreditButton"), HighlightedButton());
             game.Press(Pad.Down);
 
             game.Press(Pad.Right, Pad.Right, Pad.Right, Pad.Right);
