@@ -226,7 +226,7 @@ namespace AnElfyWinter.Tests
         /// <summary>The game rooms, once Start on the home menu has loaded them.</summary>
         internal MainGameRoom Rooms
         {
-            get { return (MainGameRoom)typeof(Game1).GetField("myGameRoom", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game1.game); }
+            get { return Field<MainGameRoom>(Game1.game, "myGameRoom"); }
         }
 
         internal AGameRoom Room
@@ -245,11 +245,16 @@ namespace AnElfyWinter.Tests
             owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(owner, value);
         }
 
+        public bool WaitForHomeMenu()
+        {
+            return WaitUntil(() => Game1.myMenuScreen.homeMenu && !Game1.myMenuScreen.LoadLevel);
+        }
+
         public void BackToMenu()
         {
             Press(Pad.Start);
             Press(Pad.Down, Pad.A);
-            WaitUntil(() => Game1.myMenuScreen.homeMenu && !Game1.myMenuScreen.LoadLevel);
+            WaitForHomeMenu();
         }
 
         public string SaveFile(string name)

@@ -31,7 +31,7 @@ namespace AnElfyWinter.Tests
             Assert.True(game.Get(() => game.Rooms.GameRoomList[2].IsHighlighted));
 
             game.Press(Pad.B);
-            Assert.True(game.WaitUntil(() => Game1.myMenuScreen.homeMenu && !Game1.myMenuScreen.LoadLevel));
+            Assert.True(game.WaitForHomeMenu());
         }
 
         [Fact]
@@ -62,7 +62,7 @@ namespace AnElfyWinter.Tests
             Assert.True(game.WaitUntil(() => Game1.myMenuScreen.missionFailed));
             Assert.False(File.Exists(game.SaveFile(Global.race_socre)));
             game.Press(Pad.B);
-            Assert.True(game.WaitUntil(() => Game1.myMenuScreen.homeMenu && !Game1.myMenuScreen.LoadLevel));
+            Assert.True(game.WaitForHomeMenu());
         }
 
         [Fact]

@@ -40,7 +40,7 @@ namespace AnElfyWinter.Tests
 
             game.Press(Pad.Start);
             game.Press(Pad.Down, Pad.A);
-            Assert.True(game.WaitUntil(() => Game1.myMenuScreen.homeMenu && !Game1.myMenuScreen.LoadLevel));
+            Assert.True(game.WaitForHomeMenu());
             Assert.Null(game.Get(() => game.Rooms));
             Assert.Equal(AGameRoom.RoomState.PlayerSelect, game.Get(() => AGameRoom.currentRoomState));
         }
@@ -66,7 +66,7 @@ namespace AnElfyWinter.Tests
             game.Do(() => retried.GameTimer = 100);
             Assert.True(game.WaitUntil(() => Game1.myMenuScreen.missionFailed));
             game.Press(Pad.B);
-            Assert.True(game.WaitUntil(() => Game1.myMenuScreen.homeMenu && !Game1.myMenuScreen.LoadLevel));
+            Assert.True(game.WaitForHomeMenu());
         }
     }
 }
