@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
@@ -12,9 +13,10 @@ namespace AnElfyWinter.Tests
         readonly GameDriver game = GameDriver.Running;
 
         [Fact]
-        public void ElfTenderMovesBetweenKegsAndScoresServedAngryElvesAndSpiltBeer()
+        public void ElfTenderMovesBetweenKegsScoresServedAngryElvesAndSpiltBeerAndSavesANegativeScore()
         {
             Guide.IsTrialMode = false;
+            File.Delete(game.SaveFile(Global.beer_score));
             BeerGameRoom room = (BeerGameRoom)game.StartRound(1);
             MiniBeerRoom mini = room.myBeerRoom[0];
             BeerPlayer player = mini.ThePlayer;
@@ -44,7 +46,14 @@ namespace AnElfyWinter.Tests
 
             Assert.True(game.WaitUntil(() => ThirstyElf.speed > 0));
             game.Do(() => ThirstyElf.speed = 1);
-            game.BackToMenu();
+
+            game.Do(() => room.GameTimer = 100);
+            Assert.True(game.WaitUntil(() => Game1.myMenuScreen.missionFailed));
+            int score = game.Get(() => player.Score);
+            Assert.True(score < 0);
+            Assert.Equal(new[] { score.ToString() }, File.ReadAllLines(game.SaveFile(Global.beer_score)));
+            game.Press(Pad.B);
+            Assert.True(game.WaitForHomeMenu());
         }
     }
 }

@@ -86,7 +86,7 @@ namespace XboxGameTemplate
         {
             if(myBeerRoom.Count(b => b.IsOpen).Equals(1))
             {
-                int max = myBeerRoom.Max(r => r.ThePlayer.Score);
+                int max = myBeerRoom.Where(r => r.IsOpen).Max(r => r.ThePlayer.Score);
 
 
                 currentHighScore = max;
@@ -161,8 +161,8 @@ namespace XboxGameTemplate
 
             if(myBeerRoom.Count(m => m.IsOpen.Equals(true)) > 1)
             {
-                int max = myBeerRoom.Max(r => r.ThePlayer.Score);
-                MiniBeerRoom winner = myBeerRoom.First(r => r.ThePlayer.Score >= max);
+                int max = myBeerRoom.Where(r => r.IsOpen).Max(r => r.ThePlayer.Score);
+                MiniBeerRoom winner = myBeerRoom.First(r => r.IsOpen && r.ThePlayer.Score >= max);
 
                 spriteBatch.DrawString(timeUpFont, "Player " + winner.ThePlayer.playerNumb + " wins!", finalScoreText, Color.Yellow);
 
