@@ -47,8 +47,7 @@ namespace AnElfyWinter.Tests
             Assert.True(game.WaitUntil(() => ThirstyElf.speed > 0));
             game.Do(() => ThirstyElf.speed = 1);
 
-            game.Do(() => room.GameTimer = 100);
-            Assert.True(game.WaitUntil(() => Game1.myMenuScreen.missionFailed));
+            Assert.True(game.RunOutTheClock(room));
             int score = game.Get(() => player.Score);
             Assert.True(score < 0);
             Assert.Equal(new[] { score.ToString() }, File.ReadAllLines(game.SaveFile(Global.beer_score)));

@@ -250,6 +250,12 @@ namespace AnElfyWinter.Tests
             return WaitUntil(() => Game1.myMenuScreen.homeMenu && !Game1.myMenuScreen.LoadLevel);
         }
 
+        internal bool RunOutTheClock(AGameRoom room)
+        {
+            Do(() => room.GameTimer = 100);
+            return WaitUntil(() => Game1.myMenuScreen.missionFailed);
+        }
+
         public void BackToMenu()
         {
             Press(Pad.Start);

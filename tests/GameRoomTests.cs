@@ -58,8 +58,7 @@ namespace AnElfyWinter.Tests
             Assert.InRange(timer, 55000 * MenuScreen.TimerMultiplier, 60000 * MenuScreen.TimerMultiplier);
 
             File.Delete(game.SaveFile(Global.race_socre));
-            game.Do(() => room.GameTimer = 100);
-            Assert.True(game.WaitUntil(() => Game1.myMenuScreen.missionFailed));
+            Assert.True(game.RunOutTheClock(room));
             Assert.False(File.Exists(game.SaveFile(Global.race_socre)));
             game.Press(Pad.B);
             Assert.True(game.WaitForHomeMenu());

@@ -49,8 +49,7 @@ namespace AnElfyWinter.Tests
         public void TimeUpShowsGameOverWhereRetryStartsAFreshRoomAndBGoesBackToTheMenu()
         {
             AGameRoom room = game.StartRound(1, Pad.Right);
-            game.Do(() => room.GameTimer = 100);
-            Assert.True(game.WaitUntil(() => Game1.myMenuScreen.missionFailed));
+            Assert.True(game.RunOutTheClock(room));
             Assert.Equal(game.ColourOf("Menu/retry").G, game.PixelAt(900, 470).G);
 
             game.Press(Pad.A);
@@ -63,8 +62,7 @@ namespace AnElfyWinter.Tests
             game.Press(Pad.A);
             Assert.True(game.WaitUntil(() => retried.canStartGame));
 
-            game.Do(() => retried.GameTimer = 100);
-            Assert.True(game.WaitUntil(() => Game1.myMenuScreen.missionFailed));
+            Assert.True(game.RunOutTheClock(retried));
             game.Press(Pad.B);
             Assert.True(game.WaitForHomeMenu());
         }
