@@ -149,6 +149,17 @@ namespace AnElfyWinter.Tests
             });
         }
 
+        /// <summary>The colours of an area of the frame just drawn.</summary>
+        public Color[] PixelsIn(Rectangle area)
+        {
+            return Run(drawActions, () =>
+            {
+                Color[] pixels = new Color[area.Width * area.Height];
+                GraphicsDevice.GetBackBufferData(area, pixels, 0, pixels.Length);
+                return pixels;
+            });
+        }
+
         /// <summary>The colour of a placeholder sprite, as the content holds it.</summary>
         public Color ColourOf(string sprite)
         {

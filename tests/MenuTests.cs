@@ -21,6 +21,7 @@ namespace AnElfyWinter.Tests
         public void UpAndDownCycleTheHomeMenuAndLeftRightSetOneToFourPlayers()
         {
             Assert.Equal(game.HighlightedColourOf("Menu/StartButton"), HighlightedButton());
+            Assert.Contains(Color.Yellow, game.PixelsIn(new Rectangle(560, 460, 200, 40)));
             game.Press(Pad.Down);
             Assert.Equal(game.HighlightedColourOf("Menu/HelpButton"), HighlightedButton());
             game.Press(Pad.Down);

@@ -99,6 +99,8 @@ namespace XboxGameTemplate
              if(buttonType == 1 || buttonType == 2) // Either sprite or spritefont and sprite
             {
                             spriteBatch.Draw(sprite, position, ButtonColor);
+                if (buttonType == 2)
+                    spriteBatch.DrawString(myfont, title, position + (new Vector2(sprite.Width, sprite.Height) - myfont.MeasureString(title)) / 2, ButtonColor);
        
             }
         }
