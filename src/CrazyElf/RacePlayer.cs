@@ -217,7 +217,7 @@ namespace XboxGameTemplate
             for (int i = 0; i < PointList.Count; i++)
             {
                 if (PointList[i].isDisabled)
-                    PointList.RemoveAt(i);
+                    PointList.RemoveAt(i--);
             }
 
             //update new points

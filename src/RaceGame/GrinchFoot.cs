@@ -28,7 +28,8 @@ namespace XboxGameTemplate
                      (int)FoodPickUpGameRoom.greenFootStopPosition.Y);
 
             speed = 5;
-            for (int i = 0; i < Game1.MyRand.Next(0,4); i++)
+            int startFrame = Game1.MyRand.Next(0,4);
+            for (int i = 0; i < startFrame; i++)
                 myAnimation.IncreaseFrameBy1();
         }
 

@@ -31,6 +31,7 @@ namespace XboxGameTemplate
         private volatile bool allGamesLoaded = false;
         private bool DrawMyLogo = true;
         private bool startedLoadingGames;
+        private volatile object gamesLoad;
 
         public Game1()
         {
@@ -83,7 +84,10 @@ namespace XboxGameTemplate
         {
             if (!allGamesLoaded)
             {
-                myGameRoom = new MainGameRoom(MenuScreen.activeControllerIndex);
+                MainGameRoom gameRoom = new MainGameRoom(MenuScreen.activeControllerIndex);
+                if (state != gamesLoad)
+                    return;
+                myGameRoom = gameRoom;
             }
             allGamesLoaded = true;
         }
@@ -129,7 +133,7 @@ namespace XboxGameTemplate
                     if (!startedLoadingGames)
                     {
                         startedLoadingGames = true;
-                        ThreadPool.QueueUserWorkItem(LoadAllGames);
+                        ThreadPool.QueueUserWorkItem(LoadAllGames, gamesLoad = new object());
                     }
                 }
                 if (!Game1.game.IsActive)
@@ -148,6 +152,7 @@ namespace XboxGameTemplate
             {
                 myMenuScreen.Reset = false;
                 myGameRoom = null;
+                gamesLoad = null;
                 startedLoadingGames = false;
                 allGamesLoaded = false;
                 AGameRoom.currentRoomState = AGameRoom.RoomState.PlayerSelect;

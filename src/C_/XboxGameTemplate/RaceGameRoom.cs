@@ -160,7 +160,7 @@ namespace XboxGameTemplate
 
                 if (WhirlList[k].IsOffScreen || WhirlList[k].DamageDone)
                 {
-                    WhirlList.RemoveAt(k);
+                    WhirlList.RemoveAt(k--);
                 }
             }
         }
@@ -183,7 +183,7 @@ namespace XboxGameTemplate
                 ElfList[x].Update(gameTime);
                 if(ElfList[x].Rect.Right <= 0 && !ElfList[x].HasBeenSaved)
                 {
-                    ElfList.RemoveAt(x);
+                    ElfList.RemoveAt(x--);
                 }
             }
         }

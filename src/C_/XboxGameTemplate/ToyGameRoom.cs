@@ -110,7 +110,7 @@ namespace XboxGameTemplate
                         if (!PlayerIndexList.Contains(i))
                         {
                             PlayerIndexList.Add(i);
-                            PlayerList.Add(new ToyPlayer(i, PlayerOneStartPosition + new Vector2((int)i * playerSpacing, 0), PlayerList.Count + 1));
+                            PlayerList.Add(new ToyPlayer(i, PlayerOneStartPosition + new Vector2((int)i * playerSpacing, -76), PlayerList.Count + 1));
                         }
                     }
                 }
@@ -144,7 +144,7 @@ namespace XboxGameTemplate
                 ToyList[i].Update(gameTime);
                 if (ToyList[i].canBeRemoved)
                 {
-                    ToyList.RemoveAt(i);
+                    ToyList.RemoveAt(i--);
                 }
             }
 
@@ -153,7 +153,7 @@ namespace XboxGameTemplate
                 ToyPartLists[i].Update(gameTime);
                 if (ToyPartLists[i].canBeRemoved)
                 {
-                    ToyPartLists.RemoveAt(i);
+                    ToyPartLists.RemoveAt(i--);
                 }
             }
         }
@@ -194,7 +194,7 @@ namespace XboxGameTemplate
                                 ToyList[i].isCaught = true;
                                 if (!player.IsToyNeeded(ToyList[i]))
                                 {
-                                    ToyList.RemoveAt(i);
+                                    ToyList.RemoveAt(i--);
                                     break;
                                 }
                             }
@@ -217,7 +217,7 @@ namespace XboxGameTemplate
                                 ToyPartLists[i].isCaught = true;
                                 if (!player.IsPartNeeded(ToyPartLists[i]))
                                 {
-                                    ToyPartLists.RemoveAt(i);
+                                    ToyPartLists.RemoveAt(i--);
                                     break;
                                 }
                             }

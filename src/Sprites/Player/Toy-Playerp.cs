@@ -167,7 +167,7 @@ namespace XboxGameTemplate
             {
                 SnowBallList[i].Update(gameTime);
                 if (!SnowBallList[i].IsOnScreen || SnowBallList[i].IsMelted)
-                    SnowBallList.RemoveAt(i);
+                    SnowBallList.RemoveAt(i--);
 
             }
         }
@@ -178,7 +178,7 @@ namespace XboxGameTemplate
             {
                 PointList[i].Update(gameTime);
                 if (PointList[i].isDisabled)
-                    PointList.RemoveAt(i);
+                    PointList.RemoveAt(i--);
             }
         }
 
@@ -243,7 +243,7 @@ namespace XboxGameTemplate
                             IsImobilized = true;
                             CurrentSpriteSheet = HitSpriteSheet;
                             myAnimation = new Animation(CurrentSpriteSheet, 4, 8);
-                            pList[i].SnowBallList.RemoveAt(j);
+                            pList[i].SnowBallList.RemoveAt(j--);
                         }
                     }
                 }

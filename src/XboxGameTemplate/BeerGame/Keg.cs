@@ -50,7 +50,7 @@ namespace XboxGameTemplate
 
                 if (BeerBottleList[b].IsTaken || BeerBottleList[b].IsOffTable)
                 {
-                    BeerBottleList.RemoveAt(b);
+                    BeerBottleList.RemoveAt(b--);
                 }
             }
         }

@@ -245,7 +245,7 @@ namespace XboxGameTemplate
                 IceShardList[i].Update(gameTime);
                 if (IceShardList[i].isFaded == true)
                 {
-                    IceShardList.RemoveAt(i);
+                    IceShardList.RemoveAt(i--);
                 }
             }
 
@@ -265,7 +265,7 @@ namespace XboxGameTemplate
                 GrinchFootList[i].Update(gameTime);
                 if (GrinchFootList[i].IsFaded == true)
                 {
-                    GrinchFootList.RemoveAt(i);
+                    GrinchFootList.RemoveAt(i--);
                     GrinchFootList.Add(new GrinchFoot());
                 }
 
@@ -274,6 +274,7 @@ namespace XboxGameTemplate
 
         private void UpdatePlayer(GameTime gameTime)
         {
+            drawDropButon = false;
             foreach (FoodPlayer player in PlayerList)
             {
                 player.Update(gameTime);
@@ -318,11 +319,7 @@ namespace XboxGameTemplate
                         }
                         if (player.foodCount > 0)
                             drawDropButon = true;
-                        else
-                            drawDropButon = false;
                     }
-                    else
-                        drawDropButon = false;
                 }
             }
         }

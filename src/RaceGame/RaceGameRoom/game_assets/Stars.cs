@@ -35,7 +35,7 @@ namespace XboxGameTemplate
         private void Reset()
         {
             Position = GameAssets.GetRandomVector(1280, 1580, 0, 720);
-            size = (float)Game1.MyRand.Next(1, 2) / 2;
+            size = (float)Game1.MyRand.Next(1, 3) / 2;
             isOffScreen = false;
         }
 

@@ -70,7 +70,6 @@ namespace XboxGameTemplate
             playerRect = GameAssets.GetRectangleFromAnimation(myAnimation, Position);
             iceRect = new Rectangle(playerRect.X, playerRect.Y + (CurrentSpriteSheet.Height / 2 + 20), playerRect.Width, 20);
             foodCount = playerFoodList.Count;
-            UpdatePoints(gameTime);
             ReducePlayerSpeed(gameTime);
             KeepPlayerInBounds(gameTime);
             base.Update(gameTime);
@@ -125,7 +124,7 @@ namespace XboxGameTemplate
         {
             for (int i = 0; i < PointList.Count; i++)
             {
-                if (PointList[i].isDisabled) PointList.RemoveAt(i);
+                if (PointList[i].isDisabled) PointList.RemoveAt(i--);
             }
             foreach (PlayerPoint p in PointList) p.Update(gameTime);
         }

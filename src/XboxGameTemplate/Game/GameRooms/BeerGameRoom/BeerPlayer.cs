@@ -66,7 +66,7 @@ namespace XboxGameTemplate
             for (int i = 0; i < PointList.Count; i++)
             {
                 if (PointList[i].isDisabled)
-                    PointList.RemoveAt(i);
+                    PointList.RemoveAt(i--);
             }
 
             foreach (PlayerPoint point in PointList)

@@ -116,7 +116,7 @@ namespace XboxGameTemplate
                 }
 
                 if (ElfList[i].isOffTable)
-                    ElfList.RemoveAt(i);
+                    ElfList.RemoveAt(i--);
             }
         }
 
@@ -136,6 +136,7 @@ namespace XboxGameTemplate
                                 ThePlayer.AddPoints(10, elf.Position);
                                 beer.IsTaken = true;
                                 elf.IsServed = true;
+                                break;
                             }
                         }
                     }
