@@ -141,12 +141,7 @@ namespace AnElfyWinter.Tests
         /// <summary>The colour of a pixel of the frame just drawn.</summary>
         public Color PixelAt(int x, int y)
         {
-            return Run(drawActions, () =>
-            {
-                Color[] pixel = new Color[1];
-                GraphicsDevice.GetBackBufferData(new Rectangle(x, y, 1, 1), pixel, 0, 1);
-                return pixel[0];
-            });
+            return PixelsIn(new Rectangle(x, y, 1, 1))[0];
         }
 
         /// <summary>The colours of an area of the frame just drawn.</summary>
