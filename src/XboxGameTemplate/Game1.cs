@@ -85,11 +85,14 @@ namespace XboxGameTemplate
             if (!allGamesLoaded)
             {
                 MainGameRoom gameRoom = new MainGameRoom(MenuScreen.activeControllerIndex);
-                if (state != gamesLoad)
-                    return;
-                myGameRoom = gameRoom;
+                lock (this)
+                {
+                    if (state != gamesLoad)
+                        return;
+                    myGameRoom = gameRoom;
+                    allGamesLoaded = true;
+                }
             }
-            allGamesLoaded = true;
         }
         /// <summary>
         /// UnloadContent will be called once per game and is the place to unload
@@ -151,8 +154,9 @@ namespace XboxGameTemplate
             if (myMenuScreen.Reset && myMenuScreen.homeMenu)
             {
                 myMenuScreen.Reset = false;
+                lock (this)
+                    gamesLoad = null;
                 myGameRoom = null;
-                gamesLoad = null;
                 startedLoadingGames = false;
                 allGamesLoaded = false;
                 AGameRoom.currentRoomState = AGameRoom.RoomState.PlayerSelect;
