@@ -57,9 +57,9 @@ namespace AnElfyWinter.Tests
             int timer = game.Get(() => room.GameTimer);
             Assert.InRange(timer, 55000 * MenuScreen.TimerMultiplier, 60000 * MenuScreen.TimerMultiplier);
 
-            File.Delete(game.SaveFile(Global.race_socre));
+            File.Delete(game.SaveFile(Global.race_score));
             Assert.True(game.RunOutTheClock(room));
-            Assert.False(File.Exists(game.SaveFile(Global.race_socre)));
+            Assert.False(File.Exists(game.SaveFile(Global.race_score)));
             game.Press(Pad.B);
             Assert.True(game.WaitForHomeMenu());
         }
@@ -67,7 +67,7 @@ namespace AnElfyWinter.Tests
         [Fact]
         public void ASinglePlayersTopTenScoreIsSavedAndIsTheHighscoreOfTheNextRound()
         {
-            File.WriteAllLines(game.SaveFile(Global.race_socre), new[] { "50" });
+            File.WriteAllLines(game.SaveFile(Global.race_score), new[] { "50" });
             AGameRoom room = game.StartRound(1, Pad.Right);
             Assert.Equal(new[] { 50 }, game.Get(() => room.HighScores.ToArray()));
 
@@ -78,7 +78,7 @@ namespace AnElfyWinter.Tests
             });
             Assert.True(game.WaitUntil(() => Game1.myMenuScreen.missionFailed));
             Assert.True(game.Get(() => room.hasNewHighscore));
-            Assert.Equal(new[] { "70", "50" }, File.ReadAllLines(game.SaveFile(Global.race_socre)));
+            Assert.Equal(new[] { "70", "50" }, File.ReadAllLines(game.SaveFile(Global.race_score)));
 
             game.Press(Pad.A);
             Assert.Equal(new[] { 70, 50 }, game.Get(() => game.Room.HighScores.ToArray()));

@@ -29,7 +29,7 @@ namespace AnElfyWinter.Tests
             game.Press(Pad.Start, 1);
             ToyPlayer other = game.Get(() => room.PlayerList[1]);
             game.Press(Pad.A);
-            Assert.True(game.WaitUntil(() => other.IsImobilized));
+            Assert.True(game.WaitUntil(() => other.IsImmobilized));
             Assert.Equal(2, game.Get(() => Field<int>(player, "MaxSnowBallsAllowed")));
 
             Teddy teddy = game.Get(() => new Teddy());

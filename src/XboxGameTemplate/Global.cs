@@ -12,7 +12,7 @@ namespace XboxGameTemplate
         public static string game_options = "options";
         public static string beer_score = "beerScore";
         public static string toy_score = "toyScore";
-        public static string race_socre = "raceScore";
+        public static string race_score = "raceScore";
         public static string food_score = "foodScore";
 
         public static string containerName = "An Elfy Winter Save";

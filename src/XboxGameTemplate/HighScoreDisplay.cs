@@ -23,7 +23,7 @@ namespace XboxGameTemplate
             Global.beer_score,
             Global.toy_score,
             Global.food_score,
-            Global.race_socre
+            Global.race_score
         };
 
 
@@ -51,37 +51,37 @@ namespace XboxGameTemplate
 
             int distanceToDraw = 150;
             int heightToDraw = 30;
-            Vector2 tempVec = HighScoreStartPosition;
-            Vector2 tempVec2 = tempVec + new Vector2(distanceToDraw, 0);
-            Vector2 tempVec3 = tempVec2 + new Vector2(distanceToDraw, 0);
-            Vector2 tempVec4 = tempVec3 + new Vector2(distanceToDraw, 0);
-            spriteBatch.DrawString(GameAssets.indicatorFont, "ELF-TENDER", tempVec, Color.White);
-            spriteBatch.DrawString(GameAssets.indicatorFont, "ELF-BAGGER", tempVec2, Color.White);
-            spriteBatch.DrawString(GameAssets.indicatorFont, "ELF-FEEDER", tempVec3, Color.White);
-            spriteBatch.DrawString(GameAssets.indicatorFont, "ELF-CATCHER", tempVec4, Color.White);
+            Vector2 beerScorePosition = HighScoreStartPosition;
+            Vector2 toyScorePosition = beerScorePosition + new Vector2(distanceToDraw, 0);
+            Vector2 foodScorePosition = toyScorePosition + new Vector2(distanceToDraw, 0);
+            Vector2 raceScorePosition = foodScorePosition + new Vector2(distanceToDraw, 0);
+            spriteBatch.DrawString(GameAssets.indicatorFont, "ELF-TENDER", beerScorePosition, Color.White);
+            spriteBatch.DrawString(GameAssets.indicatorFont, "ELF-BAGGER", toyScorePosition, Color.White);
+            spriteBatch.DrawString(GameAssets.indicatorFont, "ELF-FEEDER", foodScorePosition, Color.White);
+            spriteBatch.DrawString(GameAssets.indicatorFont, "ELF-CATCHER", raceScorePosition, Color.White);
 
             for (int i = 0; i < BeerScoreList.Count; i++)
             {
                 spriteBatch.DrawString(GameAssets.indicatorFont, "#" + (i+1).ToString() + "   " + BeerScoreList[i],
-                    tempVec + new Vector2(0, (i + 1) * heightToDraw), Color.White);
+                    beerScorePosition + new Vector2(0, (i + 1) * heightToDraw), Color.White);
             }
 
             for (int i = 0; i < ToyScoreList.Count; i++)
             {
                 spriteBatch.DrawString(GameAssets.indicatorFont, "#" + (i + 1).ToString() + "   " + ToyScoreList[i],
-                    tempVec2 + new Vector2(0, (i + 1) * heightToDraw), Color.White);
+                    toyScorePosition + new Vector2(0, (i + 1) * heightToDraw), Color.White);
             }
 
             for (int i = 0; i < FoodScoreList.Count; i++)
             {
                 spriteBatch.DrawString(GameAssets.indicatorFont, "#" + (i + 1).ToString() + "   " + FoodScoreList[i],
-                    tempVec3 + new Vector2(0, (i + 1) * heightToDraw), Color.White);
+                    foodScorePosition + new Vector2(0, (i + 1) * heightToDraw), Color.White);
             }
 
             for (int i = 0; i < RaceScoreList.Count; i++)
             {
                 spriteBatch.DrawString(GameAssets.indicatorFont, "#" + (i + 1).ToString() + "   " + RaceScoreList[i],
-                    tempVec4 + new Vector2(0, (i + 1) * heightToDraw), Color.White);
+                    raceScorePosition + new Vector2(0, (i + 1) * heightToDraw), Color.White);
             }
         }
     }

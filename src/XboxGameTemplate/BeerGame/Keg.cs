@@ -32,7 +32,7 @@ namespace XboxGameTemplate
 
         public void Update(GameTime gameTime)
         {
-            PlayerInterraction();
+            PlayerInteraction();
             DeleteBeer();
             foreach (Beer b in BeerBottleList) { b.Update(gameTime); }
         }
@@ -55,7 +55,7 @@ namespace XboxGameTemplate
             }
         }
 
-        private void PlayerInterraction()
+        private void PlayerInteraction()
         {
             // if player presses A
             if (ThePlayer.playerRect.Intersects(Rect))

@@ -36,7 +36,7 @@ namespace XboxGameTemplate
         private static int NUMBER_OF_FOOD = 50;
         public static int Yposition = 645;
         
-        private bool drawDropButon = false;
+        private bool drawDropButton = false;
         private string GameOverMessage;
         private Vector2 PlayerOneStartPosition;
         private int iceIntIncTime;
@@ -274,7 +274,7 @@ namespace XboxGameTemplate
 
         private void UpdatePlayer(GameTime gameTime)
         {
-            drawDropButon = false;
+            drawDropButton = false;
             foreach (FoodPlayer player in PlayerList)
             {
                 player.Update(gameTime);
@@ -318,7 +318,7 @@ namespace XboxGameTemplate
                             }
                         }
                         if (player.foodCount > 0)
-                            drawDropButon = true;
+                            drawDropButton = true;
                     }
                 }
             }
@@ -422,7 +422,7 @@ namespace XboxGameTemplate
         private void DrawPipe(SpriteBatch spriteBatch)
         {
             RoomPipe.Draw(spriteBatch);
-            if(drawDropButon)
+            if(drawDropButton)
             {
                 spriteBatch.Draw(GameAssets.LoadSprite("FoodPickUpGame/aButtonSprite"), new Vector2(RoomPipe.position.X + 70, RoomPipe.position.Y - 15), Color.White);
             }

@@ -45,10 +45,10 @@ namespace XboxGameTemplate
             direction = 0;
         }
 
-        private void GetSprite(int cs)
+        private void GetSprite(int characterSelect)
         {
-            StandSpriteSheet = GameAssets.LoadSprite("FoodPickUpGame/Player/stand"+cs);
-            SlideSpriteSheet = GameAssets.LoadSprite("FoodPickUpGame/Player/slide" + cs);
+            StandSpriteSheet = GameAssets.LoadSprite("FoodPickUpGame/Player/stand"+characterSelect);
+            SlideSpriteSheet = GameAssets.LoadSprite("FoodPickUpGame/Player/slide" + characterSelect);
             CurrentSpriteSheet = StandSpriteSheet;
         }
 
@@ -221,14 +221,14 @@ namespace XboxGameTemplate
             spriteBatch.DrawString(GameAssets.LoadFont("HUD/hudFont"), "Score: " + Score, scorePosition, Color.White);
         }
 
-        internal void Displace(int p, GameTime gameTime)
+        internal void Displace(int type, GameTime gameTime)
         {
            if(CurrentSpriteSheet != SlideSpriteSheet)
            {
                CurrentSpriteSheet = SlideSpriteSheet;
                myAnimation=new Animation(CurrentSpriteSheet,4,8);
            }
-            if(p==0)
+            if(type==0)
                 Position.X-= displaceSpeed - playerFoodList.Count / 2f;
 
             else

@@ -39,10 +39,10 @@ namespace XboxGameTemplate
             fallRect = new Rectangle((int)Position.X, (int)Position.Y, floorSprite.Width, floorSprite.Height);
             Fall(gameTime);
             
-            Disipate(gameTime);
+            Dissipate(gameTime);
         }
 
-        private void Disipate(GameTime gameTime)
+        private void Dissipate(GameTime gameTime)
         {
             if (isLanded)
             {

@@ -52,7 +52,7 @@ namespace XboxGameTemplate
 
             GameTimer = GameTimer * MenuScreen.TimerMultiplier;
 
-            ScoreLocation = Global.race_socre;
+            ScoreLocation = Global.race_score;
             HighScores = new List<int>();
             base.IsOpen = true;
 

@@ -28,9 +28,9 @@ namespace XboxGameTemplate
         //elves carried by the player
         public List<FallingElf> fallingElfList;
         public bool IsDisplaced;
-        bool IsImobilized;
-        int imobilizedTimer = 0;
-        int imobilizeInterval = 1000;
+        bool IsImmobilized;
+        int immobilizedTimer = 0;
+        int immobilizeInterval = 1000;
         float rotation = 0;
 
         #endregion
@@ -74,7 +74,7 @@ namespace XboxGameTemplate
             newKB = Keyboard.GetState();
             playerRect = GameAssets.GetRectangleFromSprite(CurrentSpriteSheet, Position);
 
-            if (!IsImobilized)
+            if (!IsImmobilized)
             {
                 Movement(gameTime);
             }
@@ -85,25 +85,25 @@ namespace XboxGameTemplate
             if (IsDisplaced)
             {
                 DisplaceElves(gameTime);
-                IsImobilized = true;
+                IsImmobilized = true;
             }
            
-            if (IsImobilized && !IsDisplaced)
+            if (IsImmobilized && !IsDisplaced)
             {
-                Imobilize(gameTime);
+                Immobilize(gameTime);
             }
 
             base.Update(gameTime);
         }
 
-        private void Imobilize(GameTime gameTime)
+        private void Immobilize(GameTime gameTime)
         {
-            imobilizedTimer += gameTime.ElapsedGameTime.Milliseconds;
+            immobilizedTimer += gameTime.ElapsedGameTime.Milliseconds;
             rotation += (float)gameTime.ElapsedGameTime.TotalSeconds * 8;
-            if (imobilizedTimer > imobilizeInterval)
+            if (immobilizedTimer > immobilizeInterval)
             {
-                imobilizedTimer = 0;
-                IsImobilized = false;
+                immobilizedTimer = 0;
+                IsImmobilized = false;
                 rotation = 0;
             }
         }

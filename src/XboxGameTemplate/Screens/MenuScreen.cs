@@ -445,7 +445,7 @@ namespace XboxGameTemplate
                 HomeMenuSel();           
                 if (HomeMenuButtons[0].isHighlighted)
                 {
-                    IterateNumbrOfPlayers();
+                    IterateNumberOfPlayers();
                 }
             }
             if (OptionMenu)
@@ -467,7 +467,7 @@ namespace XboxGameTemplate
             }
         }
 
-        private void IterateNumbrOfPlayers()
+        private void IterateNumberOfPlayers()
         {
             if (newGp.IsButtonDown(Buttons.DPadRight) &&
                !oldGp.IsButtonDown(Buttons.DPadRight) || newGp.IsButtonDown(Buttons.LeftThumbstickRight) &&

@@ -189,7 +189,7 @@ namespace XboxGameTemplate
                     {
                         if (player.playerBag.bagRect.Intersects(ToyList[i].toyRect))
                         {
-                            if (!player.IsImobilized)
+                            if (!player.IsImmobilized)
                             {
                                 ToyList[i].isCaught = true;
                                 if (!player.IsToyNeeded(ToyList[i]))
@@ -212,7 +212,7 @@ namespace XboxGameTemplate
                     {
                         if (player.playerBag.bagRect.Intersects(ToyPartLists[i].toyRect))
                         {
-                            if (!player.IsImobilized)
+                            if (!player.IsImmobilized)
                             {
                                 ToyPartLists[i].isCaught = true;
                                 if (!player.IsPartNeeded(ToyPartLists[i]))

@@ -23,7 +23,7 @@ namespace XboxGameTemplate
         public ToyPlayerBag playerBag;
         List<PlayerPoint> PointList;
         Rectangle playerRect;
-        public bool IsImobilized = false;
+        public bool IsImmobilized = false;
         List<Type> MissingPartList;
         List<Texture2D> MissingPartSpriteList;
         Animation myAnimation;
@@ -32,8 +32,8 @@ namespace XboxGameTemplate
 
         int direction = 1;
 
-        int imobilizedTimer = 0;
-        int imobilizeInterval = 1000;
+        int immobilizedTimer = 0;
+        int immobilizeInterval = 1000;
 
         int PreviousListCount = -1;
 
@@ -73,13 +73,13 @@ namespace XboxGameTemplate
             playerBag.bagPosition = new Vector2(playerRect.Right - 5, playerRect.Center.Y);
         }
 
-        private void GetSprite(int cs)
+        private void GetSprite(int characterSelect)
         {
-            StandSpriteSheet = GameAssets.LoadSprite("ToyGame/Player/stand" + cs);
+            StandSpriteSheet = GameAssets.LoadSprite("ToyGame/Player/stand" + characterSelect);
             
-            HitSpriteSheet = GameAssets.LoadSprite("ToyGame/Player/fall" + cs);
+            HitSpriteSheet = GameAssets.LoadSprite("ToyGame/Player/fall" + characterSelect);
 
-            FireSpriteSheet = GameAssets.LoadSprite("ToyGame/Player/fire" + cs);
+            FireSpriteSheet = GameAssets.LoadSprite("ToyGame/Player/fire" + characterSelect);
 
             CurrentSpriteSheet = StandSpriteSheet;
         }
@@ -92,21 +92,21 @@ namespace XboxGameTemplate
             newGP = GamePad.GetState(PadIndex);
             newKB = Keyboard.GetState();
 
-            if (!IsImobilized)
+            if (!IsImmobilized)
             {
                 Movement(gameTime);
                 KeepPlayerInBounds(gameTime);
                 Attack();
-                DisgardToy(gameTime);
+                DiscardToy(gameTime);
                 DisPlaceBag(gameTime);
                 Fire(gameTime);
                 UpdateBag(gameTime);
             }
             UpdateSnowBall(gameTime);
 
-            if (IsImobilized)
+            if (IsImmobilized)
             {
-                Imobilize(gameTime);
+                Immobilize(gameTime);
                 myAnimation.Update(gameTime);
             }
 
@@ -129,13 +129,13 @@ namespace XboxGameTemplate
            
         }
 
-        private void Imobilize(GameTime gameTime)
+        private void Immobilize(GameTime gameTime)
         {
-            imobilizedTimer += gameTime.ElapsedGameTime.Milliseconds;
-            if (imobilizedTimer > imobilizeInterval)
+            immobilizedTimer += gameTime.ElapsedGameTime.Milliseconds;
+            if (immobilizedTimer > immobilizeInterval)
             {
-                imobilizedTimer = 0;
-                IsImobilized = false;
+                immobilizedTimer = 0;
+                IsImmobilized = false;
                 CurrentSpriteSheet = StandSpriteSheet;
                 myAnimation = new Animation(CurrentSpriteSheet, 4, 8);
             }
@@ -182,15 +182,15 @@ namespace XboxGameTemplate
             }
         }
 
-        private void DisgardToy(GameTime gameTime)
+        private void DiscardToy(GameTime gameTime)
         {
             if (newGP.IsButtonDown(Buttons.B) && !oldGP.IsButtonDown(Buttons.B))
             {
-                Disgard(gameTime);
+                Discard(gameTime);
             }
         }
 
-        private void Disgard(GameTime gameTime)
+        private void Discard(GameTime gameTime)
         {
             if (ToyList.Count > 0)
             {
@@ -240,7 +240,7 @@ namespace XboxGameTemplate
                     {
                         if (pList[i].SnowBallList[j].Rect.Intersects(playerRect))
                         {
-                            IsImobilized = true;
+                            IsImmobilized = true;
                             CurrentSpriteSheet = HitSpriteSheet;
                             myAnimation = new Animation(CurrentSpriteSheet, 4, 8);
                             pList[i].SnowBallList.RemoveAt(j--);

@@ -74,7 +74,7 @@ namespace XboxGameTemplate
 
         private bool themePlay = false;
         public Song Theme;
-        private bool themePlay2 = false;
+        private bool gameOverThemePlay = false;
 
         public virtual void Update(GameTime gameTime)
         {
@@ -143,11 +143,11 @@ namespace XboxGameTemplate
 
         private void MusicForGameOver()
         {
-            if (!themePlay2)
+            if (!gameOverThemePlay)
             {
 
                 GameAssets.LoadSoundEffect("gameOver").Play(MenuScreen.Volume, 0, 0);
-                themePlay2 = true;
+                gameOverThemePlay = true;
             }
         }
 

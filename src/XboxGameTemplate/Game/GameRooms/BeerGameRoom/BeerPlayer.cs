@@ -44,9 +44,9 @@ namespace XboxGameTemplate
         }
 
 
-        void GetSprite(int cs)
+        void GetSprite(int characterSelect)
         {
-            StandSpriteSheet = GameAssets.LoadSprite("BeerGame/Player/stand"+ cs);
+            StandSpriteSheet = GameAssets.LoadSprite("BeerGame/Player/stand"+ characterSelect);
             CurrentSpriteSheet = StandSpriteSheet;
         }
 

@@ -51,7 +51,7 @@ namespace XboxGameTemplate
 
         public void Update(GameTime gameTime)
         {
-            UpatePlayer(gameTime);
+            UpdatePlayer(gameTime);
             UpdateKegs(gameTime);
             UpdateElfs(gameTime);
             AddNewElf(gameTime);
@@ -144,7 +144,7 @@ namespace XboxGameTemplate
             }
         }
 
-        void UpatePlayer(GameTime gameTime)
+        void UpdatePlayer(GameTime gameTime)
         {
 
             ThePlayer.Update(gameTime);
