@@ -40,9 +40,7 @@ namespace XboxGameTemplate
 
         public static Vector2 GetRandomVector(int xmin, int xmax, int ymin, int ymax)
         {
-            Vector2 v;
-            v = new Vector2(Game1.MyRand.Next(xmin, xmax), Game1.MyRand.Next(ymin, ymax));
-            return v;
+            return new Vector2(Game1.MyRand.Next(xmin, xmax), Game1.MyRand.Next(ymin, ymax));
         }
 
 
@@ -50,9 +48,7 @@ namespace XboxGameTemplate
 
         public static Rectangle GetRectangleFromSprite(Texture2D sprite, Vector2 Position)
         {
-            Rectangle r;
-            r = new Rectangle((int)Position.X, (int)Position.Y, sprite.Width, sprite.Height);
-            return r;
+            return new Rectangle((int)Position.X, (int)Position.Y, sprite.Width, sprite.Height);
         }
         // Method that handles the loading of fonts
         public static SpriteFont LoadFont(string dir)
@@ -63,9 +59,7 @@ namespace XboxGameTemplate
 
         public static Texture2D GetSpriteOfPart(Type t)
         { 
-          AToyPart p;
-          p = (AToyPart)Activator.CreateInstance(t);
-            return p.Sprite;
+            return ((AToyPart)Activator.CreateInstance(t)).Sprite;
         }
 
 
@@ -170,29 +164,23 @@ namespace XboxGameTemplate
 
         internal static Vector2 GetTopRight(int offset)
         {
-            var vecr = new Vector2(Game1.game.GraphicsDevice.Viewport.TitleSafeArea.Right-offset,
-                                   Game1.game.GraphicsDevice.Viewport.TitleSafeArea.Top + offset);
-
-            return vecr;
+            return new Vector2(Game1.game.GraphicsDevice.Viewport.TitleSafeArea.Right-offset,
+                               Game1.game.GraphicsDevice.Viewport.TitleSafeArea.Top + offset);
         }
 
 
         internal static Vector2 GetMiddleOfScreen(int xoffset, int yoffset)
         {
            
-            var vecr = new Vector2(Game1.game.GraphicsDevice.Viewport.TitleSafeArea.Center.X + xoffset,
-                                   Game1.game.GraphicsDevice.Viewport.TitleSafeArea.Center.Y + yoffset);
-
-                                  
-            return vecr;
+            return new Vector2(Game1.game.GraphicsDevice.Viewport.TitleSafeArea.Center.X + xoffset,
+                               Game1.game.GraphicsDevice.Viewport.TitleSafeArea.Center.Y + yoffset);
         }
 
 
         internal static Rectangle GetRectangleFromAnimation(Animation myAnimation, Vector2 position)
         {
 
-            Rectangle rect = new Rectangle((int)position.X, (int)position.Y, myAnimation.GetFrameWidth(), myAnimation.GetFrameHeight());
-            return rect;
+            return new Rectangle((int)position.X, (int)position.Y, myAnimation.GetFrameWidth(), myAnimation.GetFrameHeight());
         }
 
 

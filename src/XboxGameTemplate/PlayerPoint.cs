@@ -63,7 +63,7 @@ namespace XboxGameTemplate
         public void Draw(SpriteBatch spriteBatch)
         {
             spriteBatch.DrawString(GameAssets.LoadFont("HUD/hudFont"), theScore, Position, pointColor,
-                0f, Vector2.Zero, scale, 0, 0);
+                0f, Vector2.Zero, scale, SpriteEffects.None, 0);
         }
     }
 }

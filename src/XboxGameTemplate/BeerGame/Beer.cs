@@ -22,7 +22,7 @@ namespace XboxGameTemplate
         
         public Beer(Vector2 StartPosition, Vector2 tableEndPosition)
         {
-            sprite = GameAssets.LoadSprite("BeerGame/beerFull"); ;
+            sprite = GameAssets.LoadSprite("BeerGame/beerFull");
             myAnimation = new Animation(sprite, 3, 6);
             Position = StartPosition;
             Rect = GameAssets.GetRectangleFromAnimation(myAnimation, Position);

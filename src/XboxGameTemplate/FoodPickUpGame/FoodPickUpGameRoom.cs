@@ -185,7 +185,7 @@ namespace XboxGameTemplate
         {
             if (PlayerIndexList.Count < 4)
             {
-                for (PlayerIndex i = PlayerIndex.One; (int)i <= 3; i++)
+                for (PlayerIndex i = PlayerIndex.One; i <= PlayerIndex.Four; i++)
                 {
                     if (GamePad.GetState(i).IsButtonDown(Buttons.Start))
                     {
@@ -462,8 +462,7 @@ namespace XboxGameTemplate
             base.DrawWinScreen(spriteBatch);
             if (PlayerList.Count > 1)
             {
-                int max = 0;
-                max = PlayerList.Max(p => p.Score);
+                int max = PlayerList.Max(p => p.Score);
                 FoodPlayer winner = PlayerList.First(p => p.Score >= max);
                 spriteBatch.DrawString(timeUpFont, string.Format("Player {0} wins!", winner.playerNumb), finalScoreText, Color.Yellow);
                 //draw final player scores

@@ -190,38 +190,33 @@ namespace XboxGameTemplate
 
         void UpdatePlayers(GameTime gameTime)
         {
-            
-            FallingElf rfe;
-         
             foreach (RacePlayer player in PlayerList)
             {
                 foreach (FallingElf fe in player.fallingElfList)
                 {
-                    rfe = fe;
-                    if(!rfe.IsDisplaced)
-                        if (rfe.Rect.Intersects(player.playerRect))
-                            rfe.Position = player.Position;
+                    if(!fe.IsDisplaced)
+                        if (fe.Rect.Intersects(player.playerRect))
+                            fe.Position = player.Position;
                 }
                 player.Update(gameTime);
                 
                 foreach (FallingElf fe in ElfList)
                 {
-                    rfe = fe;
-                    if (rfe.IsVisible && !rfe.HasBeenSaved)
+                    if (fe.IsVisible && !fe.HasBeenSaved)
                     {
-                        if (player.Catcher.Rect.Intersects(rfe.Rect) && rfe.Rect.Right > player.playerRect.Right)
+                        if (player.Catcher.Rect.Intersects(fe.Rect) && fe.Rect.Right > player.playerRect.Right)
                         {
-                            if (!player.Catcher.IsCarryingElf && !rfe.IsBeingDragged)
+                            if (!player.Catcher.IsCarryingElf && !fe.IsBeingDragged)
                             {
                                 if (player.Catcher.isActivated)
                                 {
                                     player.Catcher.IsCarryingElf = true;
-                                    rfe.IsBeingDragged = true;
+                                    fe.IsBeingDragged = true;
                                     player.Catcher.IsRetreating = true;
-                                    rfe.AssignCatcher(ref player.Catcher);
-                                    if (!player.fallingElfList.Contains(rfe))
+                                    fe.AssignCatcher(ref player.Catcher);
+                                    if (!player.fallingElfList.Contains(fe))
                                     {
-                                        player.fallingElfList.Add(rfe);
+                                        player.fallingElfList.Add(fe);
                                     }
                                 }
                             }
@@ -296,10 +291,9 @@ namespace XboxGameTemplate
 
         public override bool CheckScore()
         {
-            int newScore;
             if (PlayerList.Count.Equals(1))
             {
-                newScore = PlayerList.Max(p => p.Score);
+                int newScore = PlayerList.Max(p => p.Score);
                 currentHighScore = newScore;
                 if ((HighScores.Any(h => h < currentHighScore) && !HighScores.Contains(newScore)) || HighScores.Count < 10)
                 {
@@ -343,10 +337,8 @@ namespace XboxGameTemplate
             base.DrawWinScreen(spriteBatch);
             if (PlayerList.Count > 1)
             {
-                RacePlayer winner;
-                int max = 0;
-                max = PlayerList.Max(p => p.Score);
-                winner = PlayerList.First(p => (p.Score >= max));
+                int max = PlayerList.Max(p => p.Score);
+                RacePlayer winner = PlayerList.First(p => (p.Score >= max));
                 spriteBatch.DrawString(timeUpFont, String.Format("Player {0} wins!", winner.playerNumb), finalScoreText, Color.Yellow);
                 for (int x = 0; x < PlayerList.Count; x++)
                 {

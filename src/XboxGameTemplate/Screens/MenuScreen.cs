@@ -85,23 +85,23 @@ namespace XboxGameTemplate
                 "Game Background Music by:" +Environment.NewLine+
                 "Sample Composer - composer.example");
 
-            OptionList.Add(new Button("Sound", new Vector2(OptionsStartPosition.X, OptionsStartPosition.Y)));
+            OptionList.Add(new Button("Sound", OptionsStartPosition));
             OptionList.Add(new Button("Time Allowed", new Vector2(OptionsStartPosition.X, OptionsStartPosition.Y + 60)));
             OptionList.Add(new Button("HighScores", new Vector2(OptionsStartPosition.X, OptionsStartPosition.Y + 120)));
 
             HomeMenuButtons = new List<Button>()
             {
-                new Button("Start",Game1.game.Content.Load<Texture2D>("Sprites/Menu/StartButton"),new Vector2(MenuStartPosition.X, MenuStartPosition.Y)),
-                new Button("Help",Game1.game.Content.Load<Texture2D>("Sprites/Menu/HelpButton"),new Vector2(MenuStartPosition.X, MenuStartPosition.Y)),
-                new Button("Options",Game1.game.Content.Load<Texture2D>("Sprites/Menu/OptionButton"),new Vector2(MenuStartPosition.X, MenuStartPosition.Y)),
-                new Button("Credits",Game1.game.Content.Load<Texture2D>("Sprites/Menu/CreditButton"),new Vector2(MenuStartPosition.X, MenuStartPosition.Y)),
+                new Button("Start",Game1.game.Content.Load<Texture2D>("Sprites/Menu/StartButton"),MenuStartPosition),
+                new Button("Help",Game1.game.Content.Load<Texture2D>("Sprites/Menu/HelpButton"),MenuStartPosition),
+                new Button("Options",Game1.game.Content.Load<Texture2D>("Sprites/Menu/OptionButton"),MenuStartPosition),
+                new Button("Credits",Game1.game.Content.Load<Texture2D>("Sprites/Menu/CreditButton"),MenuStartPosition),
             };
 
-            pauseItems.Add(new Button("Continue", Game1.game.Content.Load<Texture2D>("Sprites/Menu/continue"), new Vector2(PauseStartPosition.X, PauseStartPosition.Y)));
+            pauseItems.Add(new Button("Continue", Game1.game.Content.Load<Texture2D>("Sprites/Menu/continue"), PauseStartPosition));
             pauseItems.Add(new Button("Back to Menu", Game1.game.Content.Load<Texture2D>("Sprites/Menu/return"), new Vector2(PauseStartPosition.X, PauseStartPosition.Y + 60)));
             pauseItems.Add(new Button("Quit Game", Game1.game.Content.Load<Texture2D>("Sprites/Menu/quit"), new Vector2(PauseStartPosition.X, PauseStartPosition.Y + 120)));
 
-            gameOverItems.Add(new Button("Retry Level", Game1.game.Content.Load<Texture2D>("Sprites/Menu/retry"), new Vector2(PauseStartPosition.X, PauseStartPosition.Y)));
+            gameOverItems.Add(new Button("Retry Level", Game1.game.Content.Load<Texture2D>("Sprites/Menu/retry"), PauseStartPosition));
             gameOverItems.Add(new Button("Back to Menu", Game1.game.Content.Load<Texture2D>("Sprites/Menu/return"), new Vector2(PauseStartPosition.X, PauseStartPosition.Y + 60)));
             gameOverItems.Add(new Button("Quit Game", Game1.game.Content.Load<Texture2D>("Sprites/Menu/quit"), new Vector2(PauseStartPosition.X, PauseStartPosition.Y + 120)));
             

@@ -230,10 +230,9 @@ namespace XboxGameTemplate
 
         public override bool CheckScore()
         {
-            int newScore;
             if (PlayerList.Count.Equals(1))
             {
-                newScore = PlayerList.Max(p => p.Score);
+                int newScore = PlayerList.Max(p => p.Score);
                 currentHighScore = newScore;
                 if ((HighScores.Any(h => h < currentHighScore) && !HighScores.Contains(newScore)) || HighScores.Count < 10)
                 {
@@ -300,10 +299,8 @@ namespace XboxGameTemplate
             base.DrawWinScreen(spriteBatch);
             if (PlayerList.Count > 1)
             {
-                ToyPlayer winner;
-                int max = 0;
-                max = PlayerList.Max(p => p.Score);
-                winner = PlayerList.First(p => (p.Score >= max));
+                int max = PlayerList.Max(p => p.Score);
+                ToyPlayer winner = PlayerList.First(p => (p.Score >= max));
                 spriteBatch.DrawString(timeUpFont, String.Format("Player {0} wins!", winner.playerNumb), finalScoreText, Color.Yellow);
                 for (int x = 0; x < PlayerList.Count; x++)
                 {

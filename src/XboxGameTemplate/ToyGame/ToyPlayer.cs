@@ -56,7 +56,6 @@ namespace XboxGameTemplate
             GetSprite(number);
             this.Position = Position;
             PointList = new List<PlayerPoint>();
-            PadIndex = padIndex;
             MissingPartList = new List<Type>();
             MissingPartSpriteList = new List<Texture2D>();
             playerNumb = number;
@@ -355,11 +354,11 @@ namespace XboxGameTemplate
                 if (!ToyList[currentToyIndex].isCollected)
                 {
                     spriteBatch.Draw(ToyList[currentToyIndex].Sprite, toySpritePosition, null, Color.White,
-                        0f, Vector2.Zero, 0.5f, 0, 0);
+                        0f, Vector2.Zero, 0.5f, SpriteEffects.None, 0);
                     for (int i = 0; i < MissingPartSpriteList.Count; i++)
                     {
                         spriteBatch.Draw(MissingPartSpriteList[i], missingSpritePosition + new Vector2(i * 30, 0),
-                            null, Color.White, 0f, Vector2.Zero, 0.5f, 0, 0);
+                            null, Color.White, 0f, Vector2.Zero, 0.5f, SpriteEffects.None, 0);
                     }
                 }
             }
@@ -367,7 +366,7 @@ namespace XboxGameTemplate
             spriteBatch.DrawString(GameAssets.LoadFont("HUD/hudFont"), "Plyr " + playerNumb, playerNumbPosition, Color.White);
             spriteBatch.Draw(GameAssets.LoadSprite("ToyGame/toyThumb"), toyThumbPosition, Color.White);
             spriteBatch.Draw(GameAssets.LoadSprite("ToyGame/Player/snowBall"), snowBallHudPosition, Color.White);
-            spriteBatch.DrawString(GameAssets.LoadFont("HUD/hudFont"), "x " + ToyList.Count((AToy c) => c.isCollected), toyThumbPosition + new Vector2(40, 0), Color.White);
+            spriteBatch.DrawString(GameAssets.LoadFont("HUD/hudFont"), "x " + ToyList.Count(c => c.isCollected), toyThumbPosition + new Vector2(40, 0), Color.White);
             spriteBatch.DrawString(GameAssets.LoadFont("HUD/hudFont"), Score.ToString(), playerScorePosition,
                     Color.Yellow);
             spriteBatch.DrawString(GameAssets.LoadFont("HUD/hudFont"), "x " + MaxSnowBallsAllowed, snowBallHudPosition + new Vector2(22, -4), Color.White);
@@ -377,7 +376,7 @@ namespace XboxGameTemplate
         {
             if (ToyList.Count > 0)
             {
-                MissingPartList = ToyList[currentToyIndex].RequiredPartTypes.Where((Type rp) => !CheckIfInPart(rp.Name)).ToList();
+                MissingPartList = ToyList[currentToyIndex].RequiredPartTypes.Where(rp => !CheckIfInPart(rp.Name)).ToList();
                 MissingPartSpriteList.Clear();
                 foreach (Type t in MissingPartList)
                 {
@@ -388,7 +387,7 @@ namespace XboxGameTemplate
 
         private bool CheckIfInPart(string p)
         {
-            if (ToyPartsList.Any((AToyPart r) => r.GetType().Name.Equals(p)))
+            if (ToyPartsList.Any(r => r.GetType().Name.Equals(p)))
                 return true;
             else
                 return false;
@@ -399,9 +398,9 @@ namespace XboxGameTemplate
             if (ToyList.Count > 0)
             {
                 if (ToyList[currentToyIndex].
-                        RequiredPartTypes.Any((Type r) => r.Name.Equals(part.GetType().Name)))
+                        RequiredPartTypes.Any(r => r.Name.Equals(part.GetType().Name)))
                 {
-                    if (!ToyPartsList.Any((AToyPart t) => t.ID.Equals(part.ID)))
+                    if (!ToyPartsList.Any(t => t.ID.Equals(part.ID)))
                     {
                         if (MissingPartList.Count.Equals(1))
                         {

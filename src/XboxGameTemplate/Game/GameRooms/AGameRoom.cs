@@ -250,15 +250,13 @@ namespace XboxGameTemplate
 
         public virtual void LoadScores()
         {
-            FileAction action = null;
-
             try
             {
                 if (Global.SaveDevice.IsReady)
                 {
                     if (Global.SaveDevice.FileExists(Global.containerName, ScoreLocation))
                     {
-                        Global.SaveDevice.Load(Global.containerName, ScoreLocation, action = (stream) =>
+                        Global.SaveDevice.Load(Global.containerName, ScoreLocation, (stream) =>
                         {
                             using (StreamReader reader = new StreamReader(stream))
                             {
@@ -280,13 +278,11 @@ namespace XboxGameTemplate
 
         public virtual void SaveScores()
         {
-            FileAction action = null;
-
             try
             {
                 if (Global.SaveDevice.IsReady)
                 {
-                    Global.SaveDevice.SaveAsync(Global.containerName, ScoreLocation, action = (stream) =>
+                    Global.SaveDevice.SaveAsync(Global.containerName, ScoreLocation, (stream) =>
                     {
                         using (StreamWriter writer = new StreamWriter(stream))
                         {

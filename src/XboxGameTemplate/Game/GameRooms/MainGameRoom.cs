@@ -236,7 +236,7 @@ namespace XboxGameTemplate
             spriteBatch.Draw(blackTexture, new Rectangle(0, 0, 1280, 720), Color.White * (1.0f - WaitPercentage));
 
             //on a selection of game room, black fades in.
-            float MenuWaitPercentage = MenuWaitTime / (float)1000.0f;
+            float MenuWaitPercentage = MenuWaitTime / 1000.0f;
             spriteBatch.Draw(blackTexture, new Rectangle(0, 0, 1280, 720), Color.White * MenuWaitPercentage);
         }
 
