@@ -66,9 +66,9 @@ namespace XboxGameTemplate
         internal static AToyPart GetRandomToyPart()
         {
             int rand = Game1.MyRand.Next(0, 27);
-            int segCheck = Game1.MyRand.Next(0, 10001);
+            int santaCheck = Game1.MyRand.Next(0, 10001);
             int treeCheck = Game1.MyRand.Next(0, 10001);
-            if (segCheck <= 50)
+            if (santaCheck <= 50)
             {
 
                 return new SantaPart();

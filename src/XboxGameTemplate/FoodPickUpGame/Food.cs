@@ -16,20 +16,20 @@ namespace XboxGameTemplate
 
         public Food()
         {
-            int randomGood = Game1.MyRand.Next(0,3);
-            if(randomGood == 0)//apple
+            int randomFood = Game1.MyRand.Next(0,3);
+            if(randomFood == 0)//apple
             {
                 sprite = GameAssets.LoadSprite("FoodPickUpGame/Food/apple");
                 Points = 10;
             }
 
-            if (randomGood == 1)//cookie
+            if (randomFood == 1)//cookie
             {
                 sprite = GameAssets.LoadSprite("FoodPickUpGame/Food/cookie");
                 Points = 15;
             }
 
-            if (randomGood == 2)//cupcake
+            if (randomFood == 2)//cupcake
             {
                 sprite = GameAssets.LoadSprite("FoodPickUpGame/Food/cupcake");
                 Points = 20;

@@ -41,7 +41,7 @@ namespace XboxGameTemplate
 
         int fireTimeInterval = 500;
 
-        bool disPlaceBag = false;
+        bool displaceBag = false;
 
         bool isFiring = false;
 
@@ -97,7 +97,7 @@ namespace XboxGameTemplate
                 KeepPlayerInBounds(gameTime);
                 Attack();
                 DiscardToy(gameTime);
-                DisPlaceBag(gameTime);
+                DisplaceBag(gameTime);
                 Fire(gameTime);
                 UpdateBag(gameTime);
             }
@@ -123,7 +123,7 @@ namespace XboxGameTemplate
             base.Update(gameTime);
         }
 
-        private void DisPlaceBag(GameTime gameTime)
+        private void DisplaceBag(GameTime gameTime)
         {
            
         }
@@ -194,7 +194,7 @@ namespace XboxGameTemplate
             if (ToyList.Count > 0)
             {
                 
-                    disPlaceBag = true;
+                    displaceBag = true;
                     if (!ToyList[currentToyIndex].isCollected)
                     {
                         ToyList.RemoveAt(currentToyIndex);
