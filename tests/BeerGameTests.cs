@@ -54,5 +54,15 @@ namespace AnElfyWinter.Tests
             game.Press(Pad.B);
             Assert.True(game.WaitForHomeMenu());
         }
+
+        [Fact]
+        public void TheFourthControllersStartOpensARoomInARoundInProgress()
+        {
+            BeerGameRoom room = (BeerGameRoom)game.StartRound(1);
+            game.Press(Pad.Start, 3);
+            Assert.Equal(new[] { PlayerIndex.One, PlayerIndex.Four }, game.Get(() => room.PlayerIndexList.ToArray()));
+            Assert.True(game.Get(() => room.myBeerRoom[1].IsOpen && room.myBeerRoom[1].ThePlayer.PadIndex == PlayerIndex.Four));
+            game.BackToMenu();
+        }
     }
 }

@@ -25,7 +25,7 @@ namespace AnElfyWinter.Tests
         public bool Exited;
         Exception failure;
         int draws;
-        IntPtr[] pads = new IntPtr[2];
+        IntPtr[] pads = new IntPtr[4];
         readonly ConcurrentQueue<Action> updateActions = new ConcurrentQueue<Action>();
         readonly ConcurrentQueue<Action> drawActions = new ConcurrentQueue<Action>();
 

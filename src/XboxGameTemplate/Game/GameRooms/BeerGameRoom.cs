@@ -234,7 +234,7 @@ namespace XboxGameTemplate
             if (PlayerIndexList.Count < 4)
             {
 
-                for (PlayerIndex i = PlayerIndex.One; i <= PlayerIndex.Three; i++)
+                for (PlayerIndex i = PlayerIndex.One; i <= PlayerIndex.Four; i++)
                 {
                     if (GamePad.GetState(i).IsButtonDown(Buttons.Start))
                     {
